@@ -54,7 +54,7 @@ public class LocalMessage : MonoBehaviour {
 		// the arrow height puts the arrow's bottom edge on the point: with a screen height of
 		// 1080, y 300 gives 652.
 		screenpos.y = Screen.height - screenpos.y - rectA.height;
-		GUITools.PositionBegin(screenpos.x, screenpos.y);
+		SubPixelBegin(screenpos.x, screenpos.y);
 		
 		GUI.DrawTexture(rectA, GameGUI.ME.localMessageArrow, ScaleMode.StretchToFill);
 		
@@ -106,7 +106,7 @@ public class LocalMessage : MonoBehaviour {
 			if (iconlabel != string.Empty)
 				GUI.Label(rectH, iconlabel, skin.GetStyle("IconLabel"));
 		}
-		GUITools.PositionEnd();
+		SubPixelEnd();
 		
 		GUI.color = Color.white;
 		

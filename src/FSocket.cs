@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FSocket : MonoBehaviour
+{
+	public FruitType swapType;
+}

@@ -1,0 +1,6 @@
+public enum FruitType
+{
+	Apple,
+	Pear,
+	Plum
+}

@@ -1,0 +1,12 @@
+public enum GameEvent
+{
+	Null,
+	Pause,
+	UnPause,
+	TutorKeyDown,
+	TutorialEnd,
+	FruitSwapped,
+	FruitActed,
+	FruitConquered,
+	FruitDestroyed
+}

@@ -1,0 +1,8 @@
+public enum HintIcon
+{
+	None,
+	LMB,
+	RMB,
+	MMB,
+	Task
+}

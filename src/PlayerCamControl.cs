@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerCamControl : MonoBehaviour
+{
+	public float sensOption = 1.0f;
+}
