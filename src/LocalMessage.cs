@@ -195,11 +195,8 @@ public class LocalMessage : MonoBehaviour {
 		startMatrix = GUI.matrix;
 		
 
-	    Vector3      position = new Vector3(x, y, 0);
-	    Quaternion   q        = new Quaternion(0,0,0,1);
-	    Vector3      scale    = new Vector3(1,1,1);
-	    targetMatrix          = Matrix4x4.TRS( position, q, scale );
-		GUI.matrix            = targetMatrix;
+		targetMatrix = Matrix4x4.TRS(new Vector3(x, y, 0), Quaternion.identity, Vector3.one);
+		GUI.matrix = targetMatrix;
 		
 	}
 	

@@ -9,6 +9,7 @@ namespace UnityEngine
 	public struct Vector3
 	{
 		public static readonly Vector3 zero = new Vector3();
+		public static readonly Vector3 one = new Vector3(1, 1, 1);
 		public float x, y, z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
@@ -17,7 +18,7 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 	}
 
-	public struct Quaternion { public Quaternion(float x, float y, float z, float w) { } }
+	public struct Quaternion { public static readonly Quaternion identity; }
 
 	public struct Matrix4x4
 	{
